@@ -1,0 +1,41 @@
+using UnityEngine;
+
+/// <summary>
+/// Priority map handler.
+/// </summary>
+public class PriorityMapHandler : MonoBehaviour 
+{
+	/// <summary>
+	/// The _easy level vehicle priority.
+	/// </summary>
+	public	VehicleDirectionType[]	_easyLevelVehiclePriority;
+	
+	/// <summary>
+	/// The _easymedium level vehicle priority.
+	/// </summary>
+	public	VehicleDirectionType[]	_easymediumLevelVehiclePriority;	
+	/// <summary>
+	/// The _medium level vehicle priority.
+	/// </summary>
+	public	VehicleDirectionType[]	_mediumLevelVehiclePriority;
+
+	/// <summary>
+	/// The _medium hard level vehicle priority.
+	/// </summary>
+	public	VehicleDirectionType[]	_mediumHardLevelVehiclePriority;
+
+	/// <summary>
+	/// The _hard level vehicle priority.
+	/// </summary>
+	public	VehicleDirectionType[]	_hardLevelVehiclePriority;
+
+	/// <summary>
+	/// Returns the random vehicle.
+	/// </summary>
+	/// <returns>The random vehicle.</returns>
+	/// <param name="pVehicleType">P vehicle type.</param>
+	public VehicleDirectionType		ReturnRandomVehicle(VehicleDirectionType[] pVehicleType)
+	{		
+		return	pVehicleType[Random.Range(0,pVehicleType.Length)];
+	}
+}
