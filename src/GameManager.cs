@@ -265,6 +265,7 @@ public class GameManager : MonoBehaviour {
 	public void OnGameRestart()
 	{
 		InputHandler.Instance.ResetButton();
+		ScoreHandler.SH_Instance.Reset();
 		SmoothFollow.SF_Instance.ResetCamera();
 		SmoothFollow.SF_Instance.StartCameraAnimation();
 		_gameplayCamera.enabled = false;

@@ -5,6 +5,7 @@ public class GamePlayScreenHandler : GUIItemsManager
     private void Start()
     {
         Init();
+        ScreenData.LASTSELECTEDSCREEN = GameScreen.GameArea;
         GameManager.GM_Instance.EnableGameInstance();
         // Full-screen background ads are switched off while a race is on screen.
         ExternalInterfaceHandler.Instance.ExternalBackGroundAds = eEXTERNAL_BackGround_FullAds.Deactivate;

@@ -8,33 +8,33 @@ public class PriorityMapHandler : MonoBehaviour
 	/// <summary>
 	/// The _easy level vehicle priority.
 	/// </summary>
-	public	VehicleDirectionType[]	_easyLevelVehiclePriority;
+	public	RotationDirection[]	_easyLevelVehiclePriority;
 	
 	/// <summary>
 	/// The _easymedium level vehicle priority.
 	/// </summary>
-	public	VehicleDirectionType[]	_easymediumLevelVehiclePriority;	
+	public	RotationDirection[]	_easymediumLevelVehiclePriority;	
 	/// <summary>
 	/// The _medium level vehicle priority.
 	/// </summary>
-	public	VehicleDirectionType[]	_mediumLevelVehiclePriority;
+	public	RotationDirection[]	_mediumLevelVehiclePriority;
 
 	/// <summary>
 	/// The _medium hard level vehicle priority.
 	/// </summary>
-	public	VehicleDirectionType[]	_mediumHardLevelVehiclePriority;
+	public	RotationDirection[]	_mediumHardLevelVehiclePriority;
 
 	/// <summary>
 	/// The _hard level vehicle priority.
 	/// </summary>
-	public	VehicleDirectionType[]	_hardLevelVehiclePriority;
+	public	RotationDirection[]	_hardLevelVehiclePriority;
 
 	/// <summary>
 	/// Returns the random vehicle.
 	/// </summary>
 	/// <returns>The random vehicle.</returns>
 	/// <param name="pVehicleType">P vehicle type.</param>
-	public VehicleDirectionType		ReturnRandomVehicle(VehicleDirectionType[] pVehicleType)
+	public RotationDirection		ReturnRandomVehicle(RotationDirection[] pVehicleType)
 	{		
 		return	pVehicleType[Random.Range(0,pVehicleType.Length)];
 	}

@@ -17,7 +17,7 @@ public class ShopScreenHandler : GUIItemsManager
             _adText.text = string.Empty;
         }
 
-        if (ExternalInterfaceHandler.Instance.BuildType != eBUILD_TYPE.Full)
+        if (ExternalInterfaceHandler.Instance.BuildType != eEXTERNAL_Build_Type.Full)
         {
            _adText.text = string.Empty;
         }

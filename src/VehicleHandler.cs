@@ -115,23 +115,23 @@ public class VehicleHandler : MonoBehaviour
 	/// <param name="vehicleOnTrack">Vehicle on track.</param>
 	/// <param name="instance">Instance.</param>
 	/// <param name="levelVehiclePriority">Level vehicle priority.</param>
-	private	void	FindRandomVehicle(int vehicleOnTrack, PriorityMapHandler instance, VehicleDirectionType[] levelVehiclePriority)
+	private	void	FindRandomVehicle(int vehicleOnTrack, PriorityMapHandler instance, RotationDirection[] levelVehiclePriority)
 	{
 		for(int i=1; i<=vehicleOnTrack; i++)
 		{
-			VehicleDirectionType	randomVehicle	=	instance.ReturnRandomVehicle(levelVehiclePriority);
+			RotationDirection	randomVehicle	=	instance.ReturnRandomVehicle(levelVehiclePriority);
 			switch(randomVehicle)
 			{
-				case	VehicleDirectionType.Straight:
+				case	RotationDirection.Straight:
 					SetVehiclePosition(mInstanceStraightMovingVehicle, i);
 					break;
-				case	VehicleDirectionType.Left:
+				case	RotationDirection.Left:
 					SetVehiclePosition(mInstanceLeftMovingVehicle, i);
 					break;
-				case	VehicleDirectionType.Right:
+				case	RotationDirection.Right:
 					SetVehiclePosition(mInstanceRightMovingVehicle, i);
 					break;
-				case	VehicleDirectionType.UniDir:
+				case	RotationDirection.UniDir:
 					SetVehiclePosition(mInstanceUniDirMovingVehicle, i);
 					break;
 				default:

@@ -7,6 +7,10 @@ public class VehicleSensor : MonoBehaviour
 {
 	private void	OnTriggerEnter()
 	{
-		Debug.Log("mmmmmmmmmmmmmmm");
+		if(!PlayerData.isGAMEOVER)
+		{
+			ScoreHandler.SH_Instance.CloseCalls++;
+			SounndHandler.SH_Instance.PlayAudio(SounndHandler.SH_Instance._closeCall,true);
+		}
 	}
 }

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows the saved coin total on its own GUIText.
+/// </summary>
+public class CoinDisplay : MonoBehaviour {
+
+	GUIText mCoinText;
+
+	void Start () {
+		mCoinText = GetComponent<GUIText>();
+		ScoreHandler.NumberOfCoins += UpdateCoins;
+		mCoinText.text = string.Empty + ScoreHandler.SH_Instance.TotalGameCoin;
+	}
+
+	void UpdateCoins(ScoreHandler scoreHandler, int coins)
+	{
+		mCoinText.text = string.Empty + coins;
+	}
+
+	void OnDestroy()
+	{
+		// Static events would otherwise keep calling this destroyed display.
+		ScoreHandler.NumberOfCoins -= UpdateCoins;
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A button on a screen; taps work as for any GUIItem.
+/// </summary>
+public class GUIItemButton : GUIItem
+{
+}
