@@ -14,6 +14,8 @@ public class GamePauseScreenHandler : GUIItemsManager {
 	void Start ()
 	{
 		Init();
+		// Back rides on, also after a Shop or Settings detour set GamePause here.
+		ScreenData.LASTSELECTEDSCREEN = GameScreen.GameArea;
 	
 		MissionsHandler.MH_Instance.DisableSkipBtn(_skipBtn,_rewardText);
 		

@@ -275,6 +275,8 @@ public class JobTests : GameTest
 		Assert.Equal("GamePause", Screen);
 		Do("tap BtnSetting", "wait 1", "key Escape", "wait 1");
 		Assert.Equal("GamePause", Screen);
+		Do("tap BtnBack", "wait 1", "tap BtnPause", "wait 1");
+		Assert.Equal("GamePause", Screen);
 		Do("tap BtnResume", "wait 0.1");
 		Assert.InRange(BikeController.BikeCon_Instance.CurrentSpeed, 60, 160);
 		Assert.True(Distance > paused);
