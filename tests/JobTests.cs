@@ -122,7 +122,10 @@ public class JobTests : GameTest
 	public void Play_FallsBackToBlitzer_AndSetsUpTheRide()
 	{
 		Launch();
-		Do("tap BtnNext", "tap BtnPlay");
+		Do("tap BtnNext");
+		// The touch alone, before any frame runs.
+		Game.Find("BtnPlay").SendMessage("OnMouseDown");
+		Game.Find("BtnPlay").SendMessage("OnMouseUp");
 		Assert.Equal(BikeType.Blitzer, PlayerData.BIKE);
 		Assert.Equal("Blitzer(Clone)", PlayerData.PLAYER.name);
 		Assert.Equal("BlitzerRider(Clone)", AnimatorToRagdoll.ATR_Instance.name);
