@@ -91,7 +91,7 @@ public static class Animations
 	/// </summary>
 	public static void StopAnimation(GameObject go)
 	{
-		List<Tween> aTweens = Tweens;
+		List<Tween> aTweens = mTweens;
 		for (int i = aTweens.Count - 1; i >= 0; i--)
 		{
 			if (object.ReferenceEquals(aTweens[i].mTarget, go))
@@ -107,7 +107,7 @@ public static class Animations
 	/// </summary>
 	public static void StopAnimationWithCompletion(GameObject go)
 	{
-		List<Tween> aTweens = Tweens;
+		List<Tween> aTweens = mTweens;
 		List<Tween> aStopped = new List<Tween>();
 		for (int i = 0; i < aTweens.Count; i++)
 		{
@@ -165,42 +165,19 @@ public static class Animations
 	/// <summary>
 	/// Called every frame by the driver object.
 	/// </summary>
-	internal static void Tick(AnimationsDriver driver, float deltaTime)
+	internal static void Tick(float deltaTime)
 	{
-		// Only one driver advances the tweens.
-		if (mDriver == null)
-		{
-			mDriver = driver;
-		}
-		if (!object.ReferenceEquals(mDriver, driver))
-			return;
-
 		// A copy, because callbacks may start or stop tweens while the list is advanced.
-		Tween[] aTweens = Tweens.ToArray();
+		Tween[] aTweens = mTweens.ToArray();
 		for (int i = 0; i < aTweens.Length; i++)
 		{
 			Advance(aTweens[i], deltaTime);
 		}
 	}
 
-	private static List<Tween> Tweens
-	{
-		get
-		{
-			if (mTweens == null)
-			{
-				mTweens = new List<Tween>();
-			}
-			return mTweens;
-		}
-	}
-
 	private static void Add(GameObject go, eTWEEN_TYPE type, Vector3 from, Vector3 to, int intFrom, int intTo, float time, float delay,
 		bool local, EaseEffect ease, int loop, bool startFromCurrent, bool pingPong, System.Action onComplete)
 	{
-		if (go == null)
-			return;
-
 		EnsureDriver();
 
 		Tween aTween = new Tween();
@@ -219,7 +196,7 @@ public static class Animations
 		aTween.mbPingPong = pingPong;
 		aTween.mOnComplete = onComplete;
 		// Nothing touches go until the delay has passed.
-		Tweens.Add(aTween);
+		mTweens.Add(aTween);
 	}
 
 	private static void EnsureDriver()
@@ -235,7 +212,7 @@ public static class Animations
 
 	private static void SetPaused(GameObject go, bool status)
 	{
-		List<Tween> aTweens = Tweens;
+		List<Tween> aTweens = mTweens;
 		for (int i = 0; i < aTweens.Count; i++)
 		{
 			if (object.ReferenceEquals(aTweens[i].mTarget, go))
@@ -325,7 +302,7 @@ public static class Animations
 	private static void Remove(Tween tween)
 	{
 		tween.mbRemoved = true;
-		Tweens.Remove(tween);
+		mTweens.Remove(tween);
 	}
 
 	private static void ApplyEnd(Tween tween)
@@ -340,13 +317,9 @@ public static class Animations
 	{
 		if (tween.mType == eTWEEN_TYPE.IntValue)
 		{
-			GUIText aText = tween.mTarget.GetComponent<GUIText>();
-			if (aText != null)
-			{
-				int aFrom = backLeg ? tween.miTo : tween.miFrom;
-				int aTo = backLeg ? tween.miFrom : tween.miTo;
-				aText.text = string.Empty + (aFrom + Mathf.RoundToInt((aTo - aFrom) * p));
-			}
+			int aFrom = backLeg ? tween.miTo : tween.miFrom;
+			int aTo = backLeg ? tween.miFrom : tween.miTo;
+			tween.mTarget.GetComponent<GUIText>().text = string.Empty + (aFrom + Mathf.RoundToInt((aTo - aFrom) * p));
 			return;
 		}
 
@@ -414,6 +387,6 @@ internal sealed class AnimationsDriver : MonoBehaviour
 {
 	private void Update()
 	{
-		Animations.Tick(this, Time.deltaTime);
+		Animations.Tick(Time.deltaTime);
 	}
 }

@@ -18,8 +18,6 @@ namespace UnityEngine
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
@@ -40,8 +38,6 @@ namespace UnityEngine
 		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
 
 		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Clamp01(t); }
-		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
 
 		public override string ToString()
 		{
@@ -63,23 +59,18 @@ namespace UnityEngine
 
 		public static float Round(float f) { return (float)Math.Round(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static int Min(int a, int b) { return Math.Min(a, b); }
 		public static float Max(float a, float b) { return Math.Max(a, b); }
-		public static int Max(int a, int b) { return Math.Max(a, b); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Tan(float f) { return (float)Math.Tan(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-		public static float Sign(float f) { return f < 0 ? -1 : 1; }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static bool Approximately(float a, float b) { return Math.Abs(a - b) < 1e-5f; }
 
 		public static float MoveTowards(float current, float target, float maxDelta)
 		{
@@ -113,7 +104,7 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 	}
 
-	public enum KeyCode { None, Escape, Space, Return }
+	public enum KeyCode { None, Escape }
 
 	public static class Input
 	{
@@ -151,16 +142,10 @@ namespace UnityEngine
 		public static void Quit() { isQuitRequested = true; }
 	}
 
+	/// <summary>Log lines are dropped: the start prints what the screens show instead.</summary>
 	public static class Debug
 	{
-		/// <summary>Log lines go here; the host chooses to print them or not.</summary>
-		public static Action<string> logHandler;
-
-		public static void Log(object message)
-		{
-			if (logHandler != null)
-				logHandler(message == null ? "Null" : message.ToString());
-		}
+		public static void Log(object message) { }
 	}
 
 	public static class AudioListener
@@ -206,7 +191,6 @@ namespace UnityEngine
 
 		public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
 		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
-		public static bool HasKey(string key) { return mValues.ContainsKey(key); }
 
 		public static void DeleteAll()
 		{
