@@ -136,10 +136,16 @@ public static class Scene
 			collider.size = new Vector3(2, 1.5f, 4);
 			body.AddComponent<GameOverTrigger>();
 			body.AddComponent<Renderer>();
-			Collider zone = Child(root, "Sensor", Vector3.zero).AddComponent<Collider>();
-			zone.isTrigger = true;
-			zone.size = new Vector3(4.5f, 1.5f, 6);
-			zone.gameObject.AddComponent<VehicleSensor>();
+			// A zone on each side, beside the crash trigger only: the bike (0.6 wide) can't touch both.
+			GameObject sensor = Child(root, "Sensor", Vector3.zero);
+			for (int side = -1; side <= 1; side += 2)
+			{
+				Collider zone = sensor.AddComponent<Collider>();
+				zone.isTrigger = true;
+				zone.center = new Vector3(side * 2.1f, 0, 0);
+				zone.size = new Vector3(1, 1.5f, 4);
+			}
+			sensor.AddComponent<VehicleSensor>();
 		});
 		vehicle.VehicleInstance = new VehicleProperty[lanes.Length];
 		for (int i = 0; i < lanes.Length; i++)
@@ -170,8 +176,8 @@ public static class Scene
 			for (int i = 0; i < 4; i++)
 				menu._upgradeBar[i] = Text(screen, "Bar" + i, "|").gameObject;
 			menu._bike = new[] { Text(screen, "MenuBlitzer", "Blitzer").gameObject, Text(screen, "MenuRoadster", "Roadster").gameObject, Text(screen, "MenuBeamer", "Beamer").gameObject };
-			menu._upgradeCostText = Text(screen, "UpgradeCost", "");
-			menu._purchaseCostText = Text(screen, "PurchaseCost", "");
+			menu._upgradeCostText = Text(menu._upgradeBtn.gameObject, "UpgradeCost", "");
+			menu._purchaseCostText = Text(menu._purchaseBtn.gameObject, "PurchaseCost", "");
 			menu._totalCoinText = Coins(screen);
 			menu.btnLeaderboard = Items(screen, "BtnLeaderboard")[0].gameObject;
 			menu.btnRate = Items(screen, "BtnRate")[0].gameObject;

@@ -1,13 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Shows the saved coin total on its own GUIText.
+/// Shows the saved coin total on its own GUIText. It writes the total on Awake, so a screen handler
+/// that writes or counts up the same text in its Start has the last word.
 /// </summary>
 public class CoinDisplay : MonoBehaviour {
 
 	GUIText mCoinText;
 
-	void Start () {
+	void Awake () {
 		mCoinText = GetComponent<GUIText>();
 		ScoreHandler.NumberOfCoins += UpdateCoins;
 		mCoinText.text = string.Empty + ScoreHandler.SH_Instance.TotalGameCoin;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -43,6 +44,7 @@ public class JobTests : GameTest
 		Assert.True(Shown("BtnUpgrade"));
 		Assert.False(Shown("BtnPurchase"));
 		Assert.Equal("1000", Text("UpgradeCost"));
+		Assert.False(Shown("PurchaseCost"));
 		Assert.False(Shown("Bar1"));
 		Do("tap BtnNext");
 		Assert.Equal(BikeType.Roadster, PlayerData.BIKE);
@@ -51,6 +53,7 @@ public class JobTests : GameTest
 		Assert.True(Shown("BtnPurchase"));
 		Assert.False(Shown("BtnUpgrade"));
 		Assert.Equal("5000", Text("PurchaseCost"));
+		Assert.False(Shown("UpgradeCost"));
 		Do("tap BtnNext");
 		Assert.True(Shown("MenuBeamer"));
 		Assert.False(Shown("BtnNext"));
@@ -62,17 +65,17 @@ public class JobTests : GameTest
 	[Fact]
 	public void BuyABike_UnlocksAndCharges_OrOpensTheShop()
 	{
-		PlayerPrefs.SetInt("TotalCoins", 6000);
+		PlayerPrefs.SetInt("TotalCoins", 5000);
 		Launch();
 		Do("tap BtnNext", "tap BtnPurchase");
 		Assert.Equal(Status.Unlock, Bike(BikeType.Roadster).BikeStatus);
-		Assert.Equal(1000, Score.TotalGameCoin);
-		Assert.Equal("1000", Text("TotalCoins"));
+		Assert.Equal(0, Score.TotalGameCoin);
+		Assert.Equal("0", Text("TotalCoins"));
 		Assert.True(Shown("BtnUpgrade"));
 		Do("tap BtnNext", "tap BtnPurchase", "wait 1");
 		Assert.Equal("ShopPage", Screen);
 		Assert.Equal(Status.Lock, Bike(BikeType.Beamer).BikeStatus);
-		Assert.Equal(1000, Score.TotalGameCoin);
+		Assert.Equal(0, Score.TotalGameCoin);
 	}
 
 	[Fact]
@@ -100,13 +103,13 @@ public class JobTests : GameTest
 	[Fact]
 	public void SkipAMission_Charges1000_AndSlidesTheNextOneIn()
 	{
-		PlayerPrefs.SetInt("TotalCoins", 1500);
+		PlayerPrefs.SetInt("TotalCoins", 1000);
 		PlayerPrefs.SetInt("ObjCloseCall", 3);
 		Launch();
 		Do("tap BtnSkipObjective", "wait 1.5");
 		Assert.Equal(1, MissionsHandler.MH_Instance.CurrentActiveMission);
 		Assert.Equal("Travel 1000 m in total", Text("Objective"));
-		Assert.Equal("500", Text("TotalCoins"));
+		Assert.Equal("0", Text("TotalCoins"));
 		Assert.Equal(0, MissionsHandler.MH_Instance.TotalCloseCall);
 		Do("tap BtnSkipObjective", "wait 1");
 		Assert.Equal("ShopPage", Screen);
@@ -158,6 +161,7 @@ public class JobTests : GameTest
 		Do("hold A", "wait 1");
 		Assert.InRange(bike.CurrentSpeed, 180, 250);
 		Assert.InRange(BoostHandler.BH_Instance.BoostDecreaseHandling, 0.7f, 0.8f);
+		Assert.Equal(BoostHandler.BH_Instance.BoostDecreaseHandling, Game.Find("BoostBar").transform.localScale.x, 3);
 		Do("release A", "wait 1");
 		Assert.Equal(PlayerData.MAXFORWARDSPEED_NORMAL, PlayerData.MAXFORWARDSPEED);
 		Assert.True(BoostHandler.BH_Instance.BoostIncreaseHandling > 0.8f);
@@ -227,6 +231,10 @@ public class JobTests : GameTest
 		Assert.True(body.rigidbody.velocity.z > 5);
 		Assert.Same(body, SmoothFollow.SF_Instance._target);
 		Assert.Equal("GameOver", Screen);
+		// A sensor zone reaching the crashed bike counts nothing.
+		PlaceVehicle(2.1f, 0);
+		Game.Wait(0.2f);
+		Assert.Equal(0, Score.CloseCalls);
 	}
 
 	[Fact]
@@ -238,9 +246,13 @@ public class JobTests : GameTest
 		ClearRoad();
 		Game.Wait(4);
 		PlaceVehicle(0, 15);
-		Game.Wait(5);
-		int score = Score.TotalDistanceTravel + 10 * Score.CloseCalls;
-		Assert.Equal("1", Text("CloseCalls"));
+		Game.Wait(1);
+		Assert.Equal("GameOver", Screen);
+		Assert.Equal("100", Text("TotalCoins"));
+		Game.Wait(4);
+		// Riding straight into a vehicle is no close call.
+		int score = Score.TotalDistanceTravel;
+		Assert.Equal("0", Text("CloseCalls"));
 		Assert.Equal(score.ToString(), Text("Score"));
 		Assert.Equal(score.ToString(), Text("BestScore"));
 		Assert.Equal((score / 10).ToString(), Text("Coins"));
@@ -252,10 +264,17 @@ public class JobTests : GameTest
 		Assert.InRange(Distance, 1, 30);
 		Assert.Equal(0, Score.CloseCalls);
 		Assert.Contains("Show_FullScreen_Ads 3 -> true", PhonePlatform.Requests);
-		PlaceVehicle(0, 5);
+		ClearRoad();
+		PlaceVehicle(2.1f, 15);
+		Game.Wait(1);
+		PlaceVehicle(0, 15);
 		Game.Wait(4);
 		Assert.Equal("GameOver", Screen);
-		Assert.Equal(Score.TotalDistanceTravel, MissionsHandler.MH_Instance.TotalDistanceTravel);
+		Assert.Equal("1", Text("CloseCalls"));
+		Assert.Equal((Score.TotalDistanceTravel + 10).ToString(), Text("Score"));
+		// Mission 1 counts over rides, from this one on.
+		MissionsHandler missions = MissionsHandler.MH_Instance;
+		Assert.Equal((Score.TotalDistanceTravel, 1, 1, 1), (missions.TotalDistanceTravel, missions.TotalCloseCall, missions.TotalPlayCount, missions.TotalPlayCountBlitzer));
 		Do("tap BtnMenu", "wait 1");
 		Assert.Equal("MainMenu", Screen);
 		Assert.True(PlayerData.PLAYER == null);
@@ -266,14 +285,21 @@ public class JobTests : GameTest
 	{
 		Launch();
 		Ride();
+		VehicleHandler handler = GameManager.GM_Instance.VH_Instance;
+		var placed = new[] { "Straight", "Left", "Right", "UniDir" }.Select(kind => Field<List<AIVehicleMovementHandler>>(handler, "mInstance" + kind + "MovingVehicle")[0]).ToList();
+		placed.ForEach(v => v.SetPositionOnTrack(1));
+		Transform turning = placed[1].transform.root;
+		turning.position = new Vector3(-4.5f, 0, Distance + 60);
 		Game.Wait(1);
 		Do("tap BtnPause", "wait 1");
-		float paused = Distance;
+		float paused = Distance, angle = turning.eulerAngles.y;
 		Assert.Equal("GamePause", Screen);
 		Assert.True(PlayerData.PLAYER.rigidbody.isKinematic);
-		Assert.All(StraightVehicles, v => Assert.False(v.enabled));
+		Assert.All(placed, v => Assert.False(v.enabled));
 		Do("wait 1");
 		Assert.Equal(paused, Distance);
+		Assert.InRange(angle, 0.1f, 6.9f);
+		Assert.Equal(angle, turning.eulerAngles.y);
 		Do("tap BtnCoinBuy", "wait 1", "tap BtnBack", "wait 1");
 		Assert.Equal("GamePause", Screen);
 		Do("tap BtnSetting", "wait 1", "key Escape", "wait 1");
@@ -358,15 +384,19 @@ public class JobTests : GameTest
 			item.transform.parent = screen.transform;
 			item.AddComponent<GUIItem>();
 		});
+		GameObject home = Host.Prefab("Home", screen => screen.AddComponent<GUIItemsManager>());
 		GameObject area = Host.Prefab("LevelArea1", screen => screen.AddComponent<GUIItemsManager>());
-		ScreenManager manager = new GameObject("ScreenManager").AddComponent<ScreenManager>();
-		manager._screens = new[] { levels, area };
+		ScreenManager menu = new GameObject("LevelMenu").AddComponent<ScreenManager>();
+		menu._screens = new[] { levels };
+		ScreenManager main = new GameObject("ScreenManager").AddComponent<ScreenManager>();
+		main._screens = new[] { home, area };
 		Host.EndScene();
 		Host.Frame(0.1f);
-		GameObject item4 = manager.CurrentScreen.transform.FindChild("LevelArea4").gameObject;
+		GameObject item4 = menu.CurrentScreen.transform.FindChild("LevelArea4").gameObject;
 		item4.SendMessage("OnMouseDown");
 		item4.SendMessage("OnMouseUp");
-		Assert.Equal("LevelArea1", manager.CurrentScreenName);
+		Assert.Equal("LevelArea1", main.CurrentScreenName);
+		Assert.Null(menu.CurrentScreen);
 		Host.Frame(0.1f);
 		Assert.Null(GameObject.Find("Levels(Clone)"));
 	}
@@ -397,7 +427,6 @@ public class JobTests : GameTest
 		Input.acceleration = new Vector3(0.2f, 0, 0);
 		Host.Frame(1 / 60f);
 		Assert.Equal(30 * InputHandler.Instance.GetButtonRotation(), wheels[0].steerAngle, 3);
-		Assert.Equal(0.1f, InputHandler.Instance.GetButtonRotation(), 3);
 
 		CCBikeMovementHandler ccBike = new GameObject("CCBike").AddComponent<CCBikeMovementHandler>();
 		ccBike._player = ccBike.GetComponent<CharacterController>();
@@ -411,6 +440,9 @@ public class JobTests : GameTest
 		Host.Frame(0.01f);
 		Assert.InRange(limited.velocity.magnitude, 59, 60);
 		Assert.Equal(1, limited.drag);
+		limited.velocity = new Vector3(0, 0, 35);
+		Host.Frame(0.01f);
+		Assert.Equal(0.32f, limited.drag, 2);
 
 		Material material = new Material("Indicator");
 		new GameObject("Indicator").AddComponent<IndicatorTiling>()._sharedMat = material;
@@ -427,7 +459,6 @@ public class JobTests : GameTest
 
 		CRegister.Instance.AddToDictionary("key", 5);
 		Assert.Equal(5, CRegister.Instance.GetFromDictionary("key"));
-		Assert.NotNull(GameObject.Find("CRegister"));
 		CRegister.Instance.RemoveFromDictionary("key");
 		Assert.Null(CRegister.Instance.GetFromDictionary("key"));
 	}

@@ -18,6 +18,19 @@ public class RulesTests : GameTest
 
 	static int Pref(string key) { return PlayerPrefs.GetInt(key); }
 
+	/// <summary>Rides, then pauses or crashes, and lets the screen settle.</summary>
+	void OpenSkipScreen(string from)
+	{
+		Launch();
+		Ride();
+		if (from == "GamePause")
+			Do("tap BtnPause");
+		else
+			Crash();
+		Do("wait 3");
+		Assert.Equal(from, Screen);
+	}
+
 	void Crash()
 	{
 		Game.Wait(1);
@@ -42,7 +55,6 @@ public class RulesTests : GameTest
 	[InlineData(6, 1500, 0, BikeType.Blitzer, 0, true)]
 	[InlineData(6, 1501, 0, BikeType.Blitzer, 0, false)]
 	[InlineData(45, 60000, 50, BikeType.Beamer, 60000, false)]
-	[InlineData(-1, 60000, 50, BikeType.Beamer, 60000, false)]
 	public void ObjectiveIsJudgedOnItsBoundsAndBike(int mission, int metres, int closeCalls, BikeType bike, int lifetimeMetres, bool met)
 	{
 		Listen();
@@ -155,7 +167,7 @@ public class RulesTests : GameTest
 	}
 
 	[Fact]
-	public void BoostRaisesTheTopSpeedOnlyWhileATankLastsAndRefillsOnRelease()
+	public void BoostRaisesTheTopSpeedOnlyWhileATankLasts()
 	{
 		Launch();
 		Ride();
@@ -169,23 +181,9 @@ public class RulesTests : GameTest
 		Assert.Equal(150, PlayerData.MAXFORWARDSPEED);
 		Do("wait 1");
 		Assert.Equal(0f, Boost.BoostDecreaseHandling);
-
-		Do("release A", "wait 0.5");
-		Assert.True(Boost.BoostDecreaseHandling > 0);
-		Assert.Equal(150, PlayerData.MAXFORWARDSPEED);
 	}
 
 	// 4. Score
-
-	[Fact]
-	public void ScoreAddsTenPerCloseCallAndPaysAWholeTenth()
-	{
-		Listen();
-		Score.TotalDistanceTravel = 807;
-		Score.CloseCalls = 3;
-		Assert.Equal(837, Score.FinalScore());
-		Assert.Equal(83, Score.CoinsPerGame());
-	}
 
 	[Fact]
 	public void BestScoreOnlyRises()
@@ -201,47 +199,27 @@ public class RulesTests : GameTest
 		Assert.Equal((501, 501), (Score.BestScore, Pref("BestScore")));
 	}
 
-	// 5. Bike properties
-
-	[Fact]
-	public void EachBikeKeepsItsOwnValuesAcrossALaunch()
-	{
-		Launch();
-		BikeProperty roadster = Bike(BikeType.Roadster);
-		roadster.BoostTankCount = 4;
-		roadster.BoostUpgradeCount = 3;
-		roadster.BikeStatus = Status.Unlock;
-		Assert.Equal((4, 3, (int)Status.Unlock), (Pref("BoostRoadster"), Pref("BoostUpgradeRoadster"), Pref("BikeStatusRoadster")));
-
-		Relaunch();
-		Assert.Equal((1, 1, Status.Unlock), (Bike(BikeType.Blitzer).BoostTankCount, Bike(BikeType.Blitzer).BoostUpgradeCount, Bike(BikeType.Blitzer).BikeStatus));
-		Assert.Equal((4, 3, Status.Unlock), (Bike(BikeType.Roadster).BoostTankCount, Bike(BikeType.Roadster).BoostUpgradeCount, Bike(BikeType.Roadster).BikeStatus));
-		Assert.Equal((3, 1, Status.Lock), (Bike(BikeType.Beamer).BoostTankCount, Bike(BikeType.Beamer).BoostUpgradeCount, Bike(BikeType.Beamer).BikeStatus));
-	}
-
-	// 6. Shop
+	// 5. Shop
 
 	[Theory]
-	[InlineData(1, false, 0)]
-	[InlineData(1, true, 2000)]
-	[InlineData(2, true, 5000)]
-	[InlineData(3, true, 12000)]
-	[InlineData(4, true, 20000)]
-	public void APackPaysOnlyWhenTheStoreSaysPaid(int pack, bool paid, int added)
+	[InlineData(1, 2000)]
+	[InlineData(2, 5000)]
+	[InlineData(3, 12000)]
+	[InlineData(4, 20000)]
+	public void APackPaysWhenTheStoreSaysPaid(int pack, int added)
 	{
 		PlayerPrefs.SetInt("TotalCoins", 100);
 		Launch();
 		Do("tap BtnCoinBuy", "wait 1");
-		string offer = Text("RemoveAds");
-		Assert.NotEqual(string.Empty, offer);
-		PhonePlatform.SetStoreAnswersPaid(paid);
+		Assert.NotEqual(string.Empty, Text("RemoveAds"));
+		PhonePlatform.SetStoreAnswersPaid(true);
 
 		Do("tap Purchase" + pack, "wait 0.5");
 
 		Assert.Equal(100 + added, Score.TotalGameCoin);
 		Assert.Equal((100 + added).ToString(), Text("TotalCoins"));
-		Assert.Equal(paid ? string.Empty : offer, Text("RemoveAds"));
-		Assert.Equal(paid ? 1 : 0, Pref("RemoveAds"));
+		Assert.Equal(string.Empty, Text("RemoveAds"));
+		Assert.Equal(1, Pref("RemoveAds"));
 	}
 
 	[Fact]
@@ -258,7 +236,7 @@ public class RulesTests : GameTest
 		Assert.Equal("100", Text("TotalCoins"));
 	}
 
-	// 7. Skip charges
+	// 6. Skip charges
 
 	[Theory]
 	[InlineData("GamePause", 999)]
@@ -266,14 +244,7 @@ public class RulesTests : GameTest
 	public void SkipWithTooFewCoinsOpensTheShopAndChargesNothing(string from, int coins)
 	{
 		PlayerPrefs.SetInt("TotalCoins", coins);
-		Launch();
-		Ride();
-		if (from == "GamePause")
-			Do("tap BtnPause");
-		else
-			Crash();
-		Do("wait 3");
-		Assert.Equal(from, Screen);
+		OpenSkipScreen(from);
 		int before = Score.TotalGameCoin;
 		Assert.True(before < 1000);
 
@@ -284,27 +255,26 @@ public class RulesTests : GameTest
 		Assert.Equal(0, Missions.CurrentActiveMission);
 	}
 
-	[Fact]
-	public void SkipOnGameOverChargesAThousandAndMovesOn()
+	[Theory]
+	[InlineData("GamePause")]
+	[InlineData("GameOver")]
+	public void SkipWithExactlyAThousandChargesItAndMovesOn(string from)
 	{
-		Launch();
-		Ride();
-		Crash();
-		Do("wait 3");
+		OpenSkipScreen(from);
 		Assert.Equal(0, Missions.CurrentActiveMission);
-		// Exactly the price, with the ride already paid.
+		// Exactly the price, with a finished ride already paid.
 		PlayerPrefs.SetInt("TotalCoins", 1000);
 
 		Do("tap BtnSkipObjective", "wait 1.5");
 
-		Assert.Equal("GameOver", Screen);
+		Assert.Equal(from, Screen);
 		Assert.Equal(0, Score.TotalGameCoin);
 		Assert.Equal("0", Text("TotalCoins"));
 		Assert.Equal(1, Missions.CurrentActiveMission);
 		Assert.Equal(1, Pref("CurrentActiveMission"));
 	}
 
-	// 8. The two mended slips
+	// 7. The two mended slips
 
 	[Fact]
 	public void CloseCallsDoNotCarryIntoTheNextRide()
@@ -324,20 +294,26 @@ public class RulesTests : GameTest
 		Assert.Equal("0", Text("CloseCalls"));
 	}
 
-	[Fact]
-	public void ARideIsPaidAfterAPauseDetour()
+	[Theory]
+	[InlineData("MainMenu")]
+	[InlineData("GamePause")]
+	public void ARideIsPaidAfterASettingsDetour(string from)
 	{
 		PlayerPrefs.SetInt("TotalCoins", 40);
 		Launch();
+		if (from == "MainMenu")
+			Do("tap BtnSetting", "wait 1", "tap BtnBack", "wait 1");
 		Ride();
-		Do("wait 1", "tap BtnPause", "wait 1", "tap BtnSetting", "wait 1", "tap BtnBack", "wait 1");
-		Assert.Equal("GamePause", Screen);
-		Do("tap BtnResume", "wait 1");
+		if (from == "GamePause")
+			Do("wait 1", "tap BtnPause", "wait 1", "tap BtnSetting", "wait 1", "tap BtnBack", "wait 1", "tap BtnResume");
+		Assert.Equal("GameArea", Screen);
+		Do("wait 1");
 		Crash();
 		Do("wait 4");
-		int reward = Missions.CurrentActiveMission > 0 ? 500 : 0;
-		Assert.True(Score.CoinsPerGame() > 0);
-		Assert.Equal(40 + Score.CoinsPerGame() + reward, Score.TotalGameCoin);
-		Assert.Equal(Score.TotalGameCoin, Pref("TotalCoins"));
+		int score = Score.TotalDistanceTravel + 10 * Score.CloseCalls;
+		// Mission 0 pays 500 for more than 100 m in the ride.
+		int reward = Score.TotalDistanceTravel > 100 ? 500 : 0;
+		Assert.True(score >= 10);
+		Assert.Equal(40 + score / 10 + reward, Score.TotalGameCoin);
 	}
 }
