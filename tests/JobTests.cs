@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -174,10 +173,9 @@ public class JobTests : GameTest
 	{
 		Launch();
 		Ride();
-		VehicleHandler handler = GameManager.GM_Instance.VH_Instance;
-		var left = Field<System.Collections.Generic.List<AIVehicleMovementHandler>>(handler, "mInstanceLeftMovingVehicle");
+		var left = Vehicles("Left");
 		Assert.All(left.Where(v => v.Status == VehicleStatus.Busy), v => Assert.InRange(v.transform.position.x, -5, -4));
-		Assert.DoesNotContain(Field<System.Collections.Generic.List<AIVehicleMovementHandler>>(handler, "mInstanceUniDirMovingVehicle"), v => v.Status == VehicleStatus.Busy);
+		Assert.DoesNotContain(Vehicles("UniDir"), v => v.Status == VehicleStatus.Busy);
 		AIVehicleMovementHandler seen = left.First(v => v.Status == VehicleStatus.Busy);
 		seen.transform.root.position = new Vector3(-4.5f, 0, Distance + 60);
 		Game.Wait(0.6f);
@@ -285,8 +283,7 @@ public class JobTests : GameTest
 	{
 		Launch();
 		Ride();
-		VehicleHandler handler = GameManager.GM_Instance.VH_Instance;
-		var placed = new[] { "Straight", "Left", "Right", "UniDir" }.Select(kind => Field<List<AIVehicleMovementHandler>>(handler, "mInstance" + kind + "MovingVehicle")[0]).ToList();
+		var placed = new[] { "Straight", "Left", "Right", "UniDir" }.Select(kind => Vehicles(kind)[0]).ToList();
 		placed.ForEach(v => v.SetPositionOnTrack(1));
 		Transform turning = placed[1].transform.root;
 		turning.position = new Vector3(-4.5f, 0, Distance + 60);
