@@ -300,6 +300,7 @@ public class GameOverScreenHandler : GUIItemsManager {
 		else
 		{
 			EnableAllButtons();
+			mbDisableEscapeBtn = false;
 			_objectiveHolder.transform.localPosition = _objectiveHolder.transform.localPosition - new Vector3(0.8f,0,0);
 			
 		}

@@ -41,27 +41,27 @@ public class Scrolling : ScrollAndPaging {
                 else if (item.name == "LevelArea2"){
                     Debug.Log("LevelArea2");
                     _screenManager.closeScreenManager();
-                    _screenManagerObj.GetComponent<ScreenManager>().LoadScreen("LevelArea1");
+                    _screenManagerObj.GetComponent<ScreenManager>().LoadScreen("LevelArea2");
                 }
                 else if (item.name == "LevelArea3"){
                     Debug.Log("LevelArea3");
                     _screenManager.closeScreenManager();
-                    _screenManagerObj.GetComponent<ScreenManager>().LoadScreen("LevelArea1");
+                    _screenManagerObj.GetComponent<ScreenManager>().LoadScreen("LevelArea3");
                 }
                 else if (item.name == "LevelArea4"){
                     Debug.Log("LevelArea4");
                     _screenManager.closeScreenManager();
-                    _screenManagerObj.GetComponent<ScreenManager>().LoadScreen("LevelArea1");
+                    _screenManagerObj.GetComponent<ScreenManager>().LoadScreen("LevelArea4");
                 }
                 else if (item.name == "LevelArea5"){
                     Debug.Log("LevelArea5");
                     _screenManager.closeScreenManager();
-                    _screenManagerObj.GetComponent<ScreenManager>().LoadScreen("LevelArea1");
+                    _screenManagerObj.GetComponent<ScreenManager>().LoadScreen("LevelArea5");
                 }
                 else if (item.name == "LevelArea6"){
                     Debug.Log("LevelArea6");
                     _screenManager.closeScreenManager();
-                    _screenManagerObj.GetComponent<ScreenManager>().LoadScreen("LevelArea1");
+                    _screenManagerObj.GetComponent<ScreenManager>().LoadScreen("LevelArea6");
                 }
                 
             }

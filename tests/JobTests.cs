@@ -371,7 +371,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void ScrollingMenu_LoadsLevelArea1ThroughTheScreenManagerObject()
+	public void ScrollingMenu_LoadsTheChosenLevelAreaThroughTheScreenManagerObject()
 	{
 		Host.BeginScene();
 		GameObject levels = Host.Prefab("Levels", screen =>
@@ -383,16 +383,17 @@ public class JobTests : GameTest
 		});
 		GameObject home = Host.Prefab("Home", screen => screen.AddComponent<GUIItemsManager>());
 		GameObject area = Host.Prefab("LevelArea1", screen => screen.AddComponent<GUIItemsManager>());
+		GameObject area4 = Host.Prefab("LevelArea4", screen => screen.AddComponent<GUIItemsManager>());
 		ScreenManager menu = new GameObject("LevelMenu").AddComponent<ScreenManager>();
 		menu._screens = new[] { levels };
 		ScreenManager main = new GameObject("ScreenManager").AddComponent<ScreenManager>();
-		main._screens = new[] { home, area };
+		main._screens = new[] { home, area, area4 };
 		Host.EndScene();
 		Host.Frame(0.1f);
 		GameObject item4 = menu.CurrentScreen.transform.FindChild("LevelArea4").gameObject;
 		item4.SendMessage("OnMouseDown");
 		item4.SendMessage("OnMouseUp");
-		Assert.Equal("LevelArea1", main.CurrentScreenName);
+		Assert.Equal("LevelArea4", main.CurrentScreenName);
 		Assert.Null(menu.CurrentScreen);
 		Host.Frame(0.1f);
 		Assert.Null(GameObject.Find("Levels(Clone)"));

@@ -272,6 +272,9 @@ public class RulesTests : GameTest
 		Assert.Equal("0", Text("TotalCoins"));
 		Assert.Equal(1, Missions.CurrentActiveMission);
 		Assert.Equal(1, Pref("CurrentActiveMission"));
+		// Escape works again once the next mission is in.
+		Do("key Escape", "wait 1");
+		Assert.NotEqual(from, Screen);
 	}
 
 	// 7. The two mended slips
