@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Main menu Call
@@ -23,8 +22,6 @@ public class MainMenuHandler : GUIItemsManager
 	
 	public GameObject btnLeaderboard;
 	public GameObject btnRate;
-
-	private static Dictionary <string, int> _textureLinearTable;
 	#endregion
 
     void Start()

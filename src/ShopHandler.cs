@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Shop handler.
@@ -18,9 +17,6 @@ public sealed class ShopHandler
 	/// The On remove ads.
 	/// </summary>
 	public	static ShopEventHandler		OnRemoveAds;
-	
-	static Dictionary<string,int> ad;
-	static Dictionary<string,int> ae;
 
 	int[] miCoinsValue	=	{2000,5000,12000,20000};
 
