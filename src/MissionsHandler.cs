@@ -105,7 +105,7 @@ public sealed class MissionsHandler
         set {
             mCurrentMission = value;
             PlayerPrefs.SetInt ("CurrentActiveMission", mCurrentMission);
-            ResetObjectivePrefabs ();
+            ResetObjectivePrefs ();
             MissionComplete (this, mCurrentMission);
         }
     }
@@ -195,7 +195,7 @@ public sealed class MissionsHandler
     /// Zeroes every lifetime counter whatever the flags say. The CurrentActiveMission setter calls
     /// it on each mission change.
     /// </summary>
-    public void ResetObjectivePrefabs ()
+    public void ResetObjectivePrefs ()
     {
         PlayerPrefs.SetInt ("ObjDistanceTravel", 0);
         PlayerPrefs.SetInt ("ObjCloseCall", 0);

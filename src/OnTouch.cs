@@ -15,8 +15,8 @@ public class OnTouch : MonoBehaviour
 	
 	private string PlayerPrefKey = "senetivity";
 	
-	private Vector3 mfillBarStarPos;
-	private Vector3 mfFillBarStartScale;
+	private Vector3 mFillBarStartPos;
+	private Vector3 mFillBarStartScale;
 	
 	private float mfXMinLimit , mfXMaxLimit;
 	
@@ -37,14 +37,14 @@ public class OnTouch : MonoBehaviour
 	public void OnEntryAnimComplete()
 	{
 		mfDifference = 0;
-		mfillBarStarPos 	= _FillBar.position;
-		mfFillBarStartScale = _FillBar.localScale;
+		mFillBarStartPos 	= _FillBar.position;
+		mFillBarStartScale = _FillBar.localScale;
 		mStartScale = this.transform.localScale;
 		mfXMinLimit = _FillBar.position.x - _FillBar.localScale.x/2;
 		mfXMaxLimit = _FillBar.position.x + _FillBar.localScale.x/2;
 		// The saved value is a fraction of the bar width: 0.5 with width 2 puts the knob 1 unit
 		// from the left edge; an unsaved key reads 0, the left edge.
-		mfDifference = (PlayerPrefs.GetFloat(PlayerPrefKey) * mfFillBarStartScale.x);
+		mfDifference = (PlayerPrefs.GetFloat(PlayerPrefKey) * mFillBarStartScale.x);
 		this.transform.position = new Vector3(mfXMinLimit + mfDifference, transform.position.y, transform.position.z);
 		mStartPos = this.transform.position;
 	}
@@ -65,7 +65,7 @@ public class OnTouch : MonoBehaviour
 	void OnDisable()
 	{
 	
-		float ans = mfDifference / mfFillBarStartScale.x;
+		float ans = mfDifference / mFillBarStartScale.x;
 		PlayerPrefs.SetFloat(PlayerPrefKey, ans);
 		// Sensitivity is 0.5 plus twice the fraction: 0.25 gives 1.0, the full range is 0.5 to
 		// 2.5.
