@@ -31,7 +31,7 @@ public class AnimatorToRagdoll : MonoBehaviour
 	/// Sets isKinematic on every Rigidbody below this object, inactive ones included.
 	/// </summary>
 	/// <param name="status">If set to <c>true</c> the bodies are kinematic.</param>
-	public	void	SetChildRigidBodiesKinimatic(bool status)
+	public	void	SetChildRigidBodiesKinematic(bool status)
 	{
 		Rigidbody[] rigidBodies	=	GetComponentsInChildren<Rigidbody>(true);
 		for(int i=0; i<rigidBodies.Length; i++)

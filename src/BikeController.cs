@@ -10,7 +10,7 @@ public class BikeController : MonoBehaviour
 	[SerializeField]
 	private	float		m_f_speeedFactor;
 	
-	private Transform	mtarnsBike;
+	private Transform	mtransBike;
 	
 	static BikeController mBikeConInstance = null;
 	

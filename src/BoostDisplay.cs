@@ -3,7 +3,7 @@ using UnityEngine;
 public class BoostDisplay : MonoBehaviour {
 
 	Transform mtransBoostBar;
-	float mfLocalScal;
+	float mfLocalScale;
 	public GUIText _tankCountText;
 
 	// Use this for initialization
@@ -11,7 +11,7 @@ public class BoostDisplay : MonoBehaviour {
 		mtransBoostBar = this.transform;
 		// Full-width x scale, cached so each update sets a fraction of it without compounding; 0.5
 		// gives half width.
-		mfLocalScal = mtransBoostBar.localScale.x;
+		mfLocalScale = mtransBoostBar.localScale.x;
 		BoostHandler.UpdateBoost += UpdateBoostBar;
 		BoostHandler.UpdateBoostTank += UpdateBoostMultiplier;
 		_tankCountText.text = string.Empty + BoostHandler.BH_Instance.RemainingTankCount;
@@ -19,7 +19,7 @@ public class BoostDisplay : MonoBehaviour {
 	
 	void UpdateBoostBar(BoostHandler boostHandler, float scale)
 	{
-		mtransBoostBar.localScale = new Vector3(mfLocalScal * scale, mtransBoostBar.localScale.y, 1);
+		mtransBoostBar.localScale = new Vector3(mfLocalScale * scale, mtransBoostBar.localScale.y, 1);
 	}
 
 	void UpdateBoostMultiplier (BoostHandler boostHandler, float count) {

@@ -10,7 +10,7 @@ public static class PlayerData
 	public static Vector3 PLAYERSTARTPOSITION =  Vector3.zero;
 	public static Vector3 PLAYERVELOCITY;
 	
-	public static int _objectuveSkipAmount = 1000;
+	public static int _objectiveSkipAmount = 1000;
 	public static float GetPlayerPosition
 	{
 		get
@@ -24,7 +24,7 @@ public static class PlayerData
 	public static float MAXFORWARDSPEED_NORMAL = 0;
 	public static float MAXFORWARDSPEED_BOOST = 0;
 	public static bool isGAMEOVER = false;
-	public static bool isGAMPAUSE = false;
+	public static bool isGAMEPAUSE = false;
 
 	// current bike type in game
 	public static BikeType BIKE;
@@ -60,7 +60,7 @@ public static class PlayerData
 		BikeController.BikeCon_Instance.enabled = false;
 		Stablizer.S_Instance.enabled = false;
 		PLAYER.rigidbody.centerOfMass = new Vector3(0,1,0);
-		AnimatorToRagdoll.ATR_Instance.SetChildRigidBodiesKinimatic(false);
+		AnimatorToRagdoll.ATR_Instance.SetChildRigidBodiesKinematic(false);
 		RagDollHandler.RDH_Instance.EnableRagDoll();
 	}
 	

@@ -47,7 +47,7 @@ public class GameOverScreenHandler : GUIItemsManager {
 		// totals.
 		StoreValuesForDisplay();
 		
-		DispalyInfoText();
+		DisplayInfoText();
 		
 		// When returning from another screen, the final values are shown without counting up.
 		if(ScreenData.LASTSELECTEDSCREEN != GameScreen.GameArea)
@@ -132,11 +132,11 @@ public class GameOverScreenHandler : GUIItemsManager {
 
 				case "BtnSkipObjective":
 						SounndHandler.SH_Instance.PlayAudio(SounndHandler.SH_Instance._btnClick,true);
-						// Skipping costs _objectuveSkipAmount coins. A player who is short is sent
+						// Skipping costs _objectiveSkipAmount coins. A player who is short is sent
 						// to the shop instead.
-						if(ScoreHandler.SH_Instance.TotalGameCoin>=PlayerData._objectuveSkipAmount)
+						if(ScoreHandler.SH_Instance.TotalGameCoin>=PlayerData._objectiveSkipAmount)
 						{
-							ScoreHandler.SH_Instance.OnPurchase(PlayerData._objectuveSkipAmount);
+							ScoreHandler.SH_Instance.OnPurchase(PlayerData._objectiveSkipAmount);
 							_totalCoinText.text = string.Empty+ScoreHandler.SH_Instance.TotalGameCoin;
 
 							// Delay 0 and no stamp or coin count-up; the mission slides right
@@ -215,7 +215,7 @@ public class GameOverScreenHandler : GUIItemsManager {
 		
 	}
 	
-	void DispalyInfoText()
+	void DisplayInfoText()
 	{
 		_travelDistanceText.text = string.Empty+ScoreHandler.SH_Instance.TotalDistanceTravel;
 		_closeCallCountText.text = string.Empty+ScoreHandler.SH_Instance.CloseCalls;

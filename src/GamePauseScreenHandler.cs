@@ -68,9 +68,9 @@ public class GamePauseScreenHandler : GUIItemsManager {
 						
 						// Same skip rule as the game over screen: pay when there are enough coins,
 						// otherwise go to the shop.
-						if(ScoreHandler.SH_Instance.TotalGameCoin>=PlayerData._objectuveSkipAmount)
+						if(ScoreHandler.SH_Instance.TotalGameCoin>=PlayerData._objectiveSkipAmount)
 						{
-							ScoreHandler.SH_Instance.OnPurchase(PlayerData._objectuveSkipAmount);
+							ScoreHandler.SH_Instance.OnPurchase(PlayerData._objectiveSkipAmount);
 							ChangeMission();
 						}
 						else

@@ -117,10 +117,10 @@ public class MainMenuHandler : GUIItemsManager
                         SounndHandler.SH_Instance.PlayAudio(SounndHandler.SH_Instance._btnClick, true);
                         // On enough coins the mission changes first and the charge follows;
                         // otherwise the shop opens and nothing is charged.
-                        if (ScoreHandler.SH_Instance.TotalGameCoin >= PlayerData._objectuveSkipAmount)
+                        if (ScoreHandler.SH_Instance.TotalGameCoin >= PlayerData._objectiveSkipAmount)
                         {
                             ChangeMission();
-                            ScoreHandler.SH_Instance.OnPurchase(PlayerData._objectuveSkipAmount);
+                            ScoreHandler.SH_Instance.OnPurchase(PlayerData._objectiveSkipAmount);
                         }
                         else
                         {
