@@ -151,7 +151,7 @@ public class AIVehicleMovementHandler : MonoBehaviour
 				else
 				{
 					mfrotationAngle	=	(UnityEngine.Random.Range(4,6));
-					_indicator.localEulerAngles		=	new Vector3(0,0,00);
+					_indicator.localEulerAngles		=	new Vector3(0,0,0);
 				}
 				mfRotationDelay	=	UnityEngine.Random.Range(0f,0.5f);
 				break;

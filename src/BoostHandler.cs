@@ -58,7 +58,7 @@ public sealed class BoostHandler
 	public bool IsBoostTankEmpty()
 	{
 		// The tank counts as empty only when the last tank has no fill left.
-		return (miBoostMultiplier==1 && mfboostRemaining==0)?true:false;
+		return miBoostMultiplier==1 && mfboostRemaining==0;
 	}
 	
 	// reset boos parameter at gameretry

@@ -24,7 +24,7 @@ public class CarController : MonoBehaviour {
 	void Start () {
 		// Converts wheel rpm to km/h: the circumference 2πr in metres, times 60 minutes, divided
 		// by 1000. With r = 0.35 the factor is about 0.132, so 500 rpm is about 66 km/h.
-		m_f_speeedFactor = 3.14159265f * 2 *_wheelColliderRL.radius*60/1000;
+		m_f_speeedFactor = Mathf.PI * 2 *_wheelColliderRL.radius*60/1000;
 		rigidbody.centerOfMass = _centerOfMass.localPosition;
 	}
 	// Update is called once per frame

@@ -194,8 +194,7 @@ public class GameOverScreenHandler : GUIItemsManager {
 		ScoreHandler.SH_Instance.BestScore = ScoreHandler.SH_Instance.FinalScore();
 		miCoinsPerGame = ScoreHandler.SH_Instance.CoinsPerGame();
 		
-		if(MissionsHandler.MH_Instance.CheckForObjectiveComplete(MissionsHandler.MH_Instance.CurrentActiveMission) && 
-			MissionsHandler.MH_Instance.CheckForObjectiveComplete(MissionsHandler.MH_Instance.CurrentActiveMission))
+		if(MissionsHandler.MH_Instance.CheckForObjectiveComplete(MissionsHandler.MH_Instance.CurrentActiveMission))
 		{
 			// A completed active mission adds a reward of 500 coins to this run's payout.
 			miRewardAmount = 500;

@@ -159,10 +159,10 @@ public class MainMenuHandler : GUIItemsManager
                         SounndHandler.SH_Instance.PlayAudio(SounndHandler.SH_Instance._btnClick, true);
                         // On enough coins the bike unlocks, the buttons refresh and only then are
                         // the coins taken; a shortfall opens the shop.
-                        int aCost = (GameManager.GM_Instance.BPH_Instance).BikePurchaseCost(PlayerData.BIKE);
+                        int aCost = GameManager.GM_Instance.BPH_Instance.BikePurchaseCost(PlayerData.BIKE);
                         if (aCost <= ScoreHandler.SH_Instance.TotalGameCoin)
                         {
-                            (GameManager.GM_Instance.BPH_Instance)._bikeProperty[(int)PlayerData.BIKE].BikeStatus = Status.Unlock;
+                            GameManager.GM_Instance.BPH_Instance._bikeProperty[(int)PlayerData.BIKE].BikeStatus = Status.Unlock;
                             EnableBikeSelectionBtn();
                             ScoreHandler.SH_Instance.OnPurchase(aCost);
                         }
@@ -178,13 +178,13 @@ public class MainMenuHandler : GUIItemsManager
                         SounndHandler.SH_Instance.PlayAudio(SounndHandler.SH_Instance._btnClick, true);
                         // Cost is priced from the current BoostUpgradeCount, before the increments
                         // below raise it by one.
-                        int aUpgradeCost = (GameManager.GM_Instance.BPH_Instance).BikeUpgradeCost
-                                        (PlayerData.BIKE, (GameManager.GM_Instance.BPH_Instance)._bikeProperty[(int)PlayerData.BIKE].BoostUpgradeCount);
+                        int aUpgradeCost = GameManager.GM_Instance.BPH_Instance.BikeUpgradeCost
+                                        (PlayerData.BIKE, GameManager.GM_Instance.BPH_Instance._bikeProperty[(int)PlayerData.BIKE].BoostUpgradeCount);
 
                         if (aUpgradeCost <= ScoreHandler.SH_Instance.TotalGameCoin)
                         {
-                            (GameManager.GM_Instance.BPH_Instance)._bikeProperty[(int)PlayerData.BIKE].BoostTankCount++;
-                            (GameManager.GM_Instance.BPH_Instance)._bikeProperty[(int)PlayerData.BIKE].BoostUpgradeCount++;
+                            GameManager.GM_Instance.BPH_Instance._bikeProperty[(int)PlayerData.BIKE].BoostTankCount++;
+                            GameManager.GM_Instance.BPH_Instance._bikeProperty[(int)PlayerData.BIKE].BoostUpgradeCount++;
                             EnableBikeSelectionBtn();
                             ScoreHandler.SH_Instance.OnPurchase(aUpgradeCost);
                         }
